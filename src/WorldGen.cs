@@ -22,9 +22,7 @@ namespace Terraria
 			float steps = genRand.Next(20, 30);
 			int left = i;
 			int right = i;
-			// top starts at i rather than j, so on most worlds it is pulled up only by tiles
-			// placed above row i.
-			int top = i;
+			int top = j;
 			int bottom = j;
 			position.X = i;
 			position.Y = j;
@@ -359,15 +357,14 @@ namespace Terraria
 							Main.tile[k, lakeY].active(active: false);
 							Main.tile[k, lakeY].liquid = byte.MaxValue;
 							Main.tile[k, lakeY].lava(lava: false);
-							// Reframes the centre column, not column k.
-							SquareTileFrame(lakeX, lakeY, true);
+							SquareTileFrame(k, lakeY, true);
 						}
 						if (Main.tile[k, lakeY + 1].type == 189)
 						{
 							Main.tile[k, lakeY + 1].active(active: false);
 							Main.tile[k, lakeY + 1].liquid = byte.MaxValue;
 							Main.tile[k, lakeY + 1].lava(lava: false);
-							SquareTileFrame(lakeX, lakeY + 1, true);
+							SquareTileFrame(k, lakeY + 1, true);
 						}
 						// The third row is dug only from one right of the left edge up to lakeX+1,
 						// giving a shallow, lopsided basin.
@@ -376,7 +373,7 @@ namespace Terraria
 							Main.tile[k, lakeY + 2].active(active: false);
 							Main.tile[k, lakeY + 2].liquid = byte.MaxValue;
 							Main.tile[k, lakeY + 2].lava(lava: false);
-							SquareTileFrame(lakeX, lakeY + 2, true);
+							SquareTileFrame(k, lakeY + 2, true);
 						}
 					}
 				}
@@ -446,7 +443,7 @@ namespace Terraria
 			float steps = genRand.Next(20, 30);
 			int left = i;
 			int right = i;
-			int top = i;
+			int top = j;
 			int bottom = j;
 			position.X = i;
 			position.Y = j;
@@ -716,21 +713,21 @@ namespace Terraria
 							Main.tile[k, lakeY].active(active: false);
 							Main.tile[k, lakeY].liquid = byte.MaxValue;
 							Main.tile[k, lakeY].lava(lava: false);
-							SquareTileFrame(lakeX, lakeY, true);
+							SquareTileFrame(k, lakeY, true);
 						}
 						if (Main.tile[k, lakeY + 1].type == 189)
 						{
 							Main.tile[k, lakeY + 1].active(active: false);
 							Main.tile[k, lakeY + 1].liquid = byte.MaxValue;
 							Main.tile[k, lakeY + 1].lava(lava: false);
-							SquareTileFrame(lakeX, lakeY + 1, true);
+							SquareTileFrame(k, lakeY + 1, true);
 						}
 						if (k > lakeX - width && k < lakeX + 2 && Main.tile[k, lakeY + 2].type == 189)
 						{
 							Main.tile[k, lakeY + 2].active(active: false);
 							Main.tile[k, lakeY + 2].liquid = byte.MaxValue;
 							Main.tile[k, lakeY + 2].lava(lava: false);
-							SquareTileFrame(lakeX, lakeY + 2, true);
+							SquareTileFrame(k, lakeY + 2, true);
 						}
 					}
 				}
