@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Terraria;
 using Xunit;
 
 // The world is static state, so the tests run one at a time.
