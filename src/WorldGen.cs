@@ -59,7 +59,7 @@ namespace Terraria
 				{
 					maxY = Main.maxTilesY;
 				}
-				radius = strength * (double)genRand.Next(80, 120) * 0.01;
+				radius = strength * genRand.Next(80, 120) * 0.01;
 				// The upper edge of each column wanders between position.Y and position.Y+2,
 				// giving a flat but ragged top.
 				float surface = position.Y + 1f;
@@ -79,12 +79,12 @@ namespace Terraria
 					}
 					for (int y = minY; y < maxY; y++)
 					{
-						if ((float)y > surface)
+						if (y > surface)
 						{
-							float dx = Math.Abs((float)x - position.X);
+							float dx = Math.Abs(x - position.X);
 							// Vertical distance counts triple, squashing each blob to about a
 							// third of its width.
-							float dy = Math.Abs((float)y - position.Y) * 3f;
+							float dy = Math.Abs(y - position.Y) * 3f;
 							double distance = Math.Sqrt(dx * dx + dy * dy);
 							// 0.4 of a radius that is 80-119% of strength, e.g. strength 120 and
 							// roll 100 gives a reach of 48 tiles across.
@@ -128,11 +128,11 @@ namespace Terraria
 				}
 				// Both branches set -0.2, so any vertical speed outside ±0.2 becomes a steady
 				// upward drift.
-				if ((double)velocity.Y > 0.2)
+				if (velocity.Y > 0.2)
 				{
 					velocity.Y = -0.2f;
 				}
-				if ((double)velocity.Y < -0.2)
+				if (velocity.Y < -0.2)
 				{
 					velocity.Y = -0.2f;
 				}
@@ -165,7 +165,7 @@ namespace Terraria
 							float dx = Math.Abs(k - bumpX);
 							float dy = Math.Abs(l - bumpY) * 2;
 							double distance = Math.Sqrt(dx * dx + dy * dy);
-							if (distance < (double)(size + genRand.Next(2)))
+							if (distance < size + genRand.Next(2))
 							{
 								Main.tile[k, l].active(active: true);
 								Main.tile[k, l].type = (ushort)type;
@@ -176,7 +176,7 @@ namespace Terraria
 				}
 				// Advances 4-10 tiles, so bumps overlap; with size 4 the upper bound 6 gives steps
 				// of 4 or 5.
-				bumpX += genRand.Next(size, (int)((double)size * 1.5));
+				bumpX += genRand.Next(size, (int)(size * 1.5));
 			}
 			// Second pass starts at the island top with a smaller, shorter brush to turn the top
 			// layer into dirt.
@@ -215,7 +215,7 @@ namespace Terraria
 				{
 					maxY = Main.maxTilesY;
 				}
-				radius = strength * (double)genRand.Next(80, 120) * 0.01;
+				radius = strength * genRand.Next(80, 120) * 0.01;
 				float surface = position.Y + 1f;
 				for (int x = minX; x < maxX; x++)
 				{
@@ -233,10 +233,10 @@ namespace Terraria
 					}
 					for (int y = minY; y < maxY; y++)
 					{
-						if ((float)y > surface)
+						if (y > surface)
 						{
-							float dx = Math.Abs((float)x - position.X);
-							float dy = Math.Abs((float)y - position.Y) * 3f;
+							float dx = Math.Abs(x - position.X);
+							float dy = Math.Abs(y - position.Y) * 3f;
 							double distance = Math.Sqrt(dx * dx + dy * dy);
 							// Only cloud tile 189 is converted; the type-196 bumps stay as they
 							// are.
@@ -258,11 +258,11 @@ namespace Terraria
 				{
 					velocity.X = -1f;
 				}
-				if ((double)velocity.Y > 0.2)
+				if (velocity.Y > 0.2)
 				{
 					velocity.Y = -0.2f;
 				}
-				if ((double)velocity.Y < -0.2)
+				if (velocity.Y < -0.2)
 				{
 					velocity.Y = -0.2f;
 				}
@@ -297,7 +297,7 @@ namespace Terraria
 								float dx = Math.Abs(k - dirtX);
 								float dy = Math.Abs(l - dirtY) * 2;
 								double distance = Math.Sqrt(dx * dx + dy * dy);
-								if (distance < (double)size)
+								if (distance < size)
 								{
 									// Unlike the bumps, these blobs do not set active, so they
 									// only retype tiles that are already there.
@@ -307,7 +307,7 @@ namespace Terraria
 							}
 						}
 					}
-					dirtX += genRand.Next(size, (int)((double)size * 1.5));
+					dirtX += genRand.Next(size, (int)(size * 1.5));
 				}
 			}
 			// A tile gets wall 73 only when all nine cells around it are solid, so walls stay
@@ -403,7 +403,7 @@ namespace Terraria
 						float dx = Math.Abs(k - cloudX);
 						float dy = Math.Abs(l - cloudY) * 2;
 						double distance = Math.Sqrt(dx * dx + dy * dy);
-						if (distance < (double)(size + genRand.Next(-1, 2)))
+						if (distance < size + genRand.Next(-1, 2))
 						{
 							Main.tile[k, l].active(active: true);
 							Main.tile[k, l].type = (ushort)type;
@@ -477,7 +477,7 @@ namespace Terraria
 				{
 					maxY = Main.maxTilesY;
 				}
-				radius = strength * (double)genRand.Next(80, 120) * 0.01;
+				radius = strength * genRand.Next(80, 120) * 0.01;
 				float surface = position.Y + 1f;
 				for (int x = minX; x < maxX; x++)
 				{
@@ -495,10 +495,10 @@ namespace Terraria
 					}
 					for (int y = minY; y < maxY; y++)
 					{
-						if ((float)y > surface)
+						if (y > surface)
 						{
-							float dx = Math.Abs((float)x - position.X);
-							float dy = Math.Abs((float)y - position.Y) * 3f;
+							float dx = Math.Abs(x - position.X);
+							float dy = Math.Abs(y - position.Y) * 3f;
 							double distance = Math.Sqrt(dx * dx + dy * dy);
 							if (!(distance < radius * 0.4))
 							{
@@ -536,11 +536,11 @@ namespace Terraria
 				{
 					velocity.X = -1f;
 				}
-				if ((double)velocity.Y > 0.2)
+				if (velocity.Y > 0.2)
 				{
 					velocity.Y = -0.2f;
 				}
-				if ((double)velocity.Y < -0.2)
+				if (velocity.Y < -0.2)
 				{
 					velocity.Y = -0.2f;
 				}
@@ -570,7 +570,7 @@ namespace Terraria
 							float dx = Math.Abs(k - bumpX);
 							float dy = Math.Abs(l - bumpY) * 2;
 							double distance = Math.Sqrt(dx * dx + dy * dy);
-							if (distance < (double)(size + genRand.Next(2)))
+							if (distance < size + genRand.Next(2))
 							{
 								Main.tile[k, l].active(active: true);
 								Main.tile[k, l].type = (ushort)type;
@@ -579,7 +579,7 @@ namespace Terraria
 						}
 					}
 				}
-				bumpX += genRand.Next(size, (int)((double)size * 1.5));
+				bumpX += genRand.Next(size, (int)(size * 1.5));
 			}
 			strength = genRand.Next(80, 95);
 			radius = strength;
@@ -616,7 +616,7 @@ namespace Terraria
 				{
 					maxY = Main.maxTilesY;
 				}
-				radius = strength * (double)genRand.Next(80, 120) * 0.01;
+				radius = strength * genRand.Next(80, 120) * 0.01;
 				float surface = position.Y + 1f;
 				for (int x = minX; x < maxX; x++)
 				{
@@ -634,10 +634,10 @@ namespace Terraria
 					}
 					for (int y = minY; y < maxY; y++)
 					{
-						if ((float)y > surface)
+						if (y > surface)
 						{
-							float dx = Math.Abs((float)x - position.X);
-							float dy = Math.Abs((float)y - position.Y) * 3f;
+							float dx = Math.Abs(x - position.X);
+							float dy = Math.Abs(y - position.Y) * 3f;
 							double distance = Math.Sqrt(dx * dx + dy * dy);
 							if (distance < radius * 0.4 && Main.tile[x, y].type == 189)
 							{
@@ -661,11 +661,11 @@ namespace Terraria
 				{
 					velocity.X = -1f;
 				}
-				if ((double)velocity.Y > 0.2)
+				if (velocity.Y > 0.2)
 				{
 					velocity.Y = -0.2f;
 				}
-				if ((double)velocity.Y < -0.2)
+				if (velocity.Y < -0.2)
 				{
 					velocity.Y = -0.2f;
 				}
@@ -757,7 +757,7 @@ namespace Terraria
 						float dx = Math.Abs(k - cloudX);
 						float dy = Math.Abs(l - cloudY) * 2;
 						double distance = Math.Sqrt(dx * dx + dy * dy);
-						if (distance < (double)(size + genRand.Next(-1, 2)))
+						if (distance < size + genRand.Next(-1, 2))
 						{
 							Main.tile[k, l].active(active: true);
 							Main.tile[k, l].type = (ushort)type;
@@ -826,7 +826,7 @@ namespace Terraria
 				{
 					maxY = Main.maxTilesY;
 				}
-				radius = strength * (double)genRand.Next(80, 120) * 0.01;
+				radius = strength * genRand.Next(80, 120) * 0.01;
 				float surface = position.Y + 1f;
 				for (int x = minX; x < maxX; x++)
 				{
@@ -844,10 +844,10 @@ namespace Terraria
 					}
 					for (int y = minY; y < maxY; y++)
 					{
-						if ((float)y > surface)
+						if (y > surface)
 						{
-							float dx = Math.Abs((float)x - position.X);
-							float dy = Math.Abs((float)y - position.Y) * 2f;
+							float dx = Math.Abs(x - position.X);
+							float dy = Math.Abs(y - position.Y) * 2f;
 							double distance = Math.Sqrt(dx * dx + dy * dy);
 							if (distance < radius * 0.4)
 							{
@@ -884,15 +884,15 @@ namespace Terraria
 				{
 					maxY = Main.maxTilesY;
 				}
-				radius = strength * (double)genRand.Next(80, 120) * 0.01;
+				radius = strength * genRand.Next(80, 120) * 0.01;
 				for (int x = minX; x < maxX; x++)
 				{
 					for (int y = minY; y < maxY; y++)
 					{
-						if ((float)y > position.Y + 2f)
+						if (y > position.Y + 2f)
 						{
-							float dx = Math.Abs((float)x - position.X);
-							float dy = Math.Abs((float)y - position.Y) * 2f;
+							float dx = Math.Abs(x - position.X);
+							float dy = Math.Abs(y - position.Y) * 2f;
 							double distance = Math.Sqrt(dx * dx + dy * dy);
 							if (distance < radius * 0.4)
 							{
@@ -913,11 +913,11 @@ namespace Terraria
 				{
 					velocity.X = -1f;
 				}
-				if ((double)velocity.Y > 0.2)
+				if (velocity.Y > 0.2)
 				{
 					velocity.Y = -0.2f;
 				}
-				if ((double)velocity.Y < -0.2)
+				if (velocity.Y < -0.2)
 				{
 					velocity.Y = -0.2f;
 				}
@@ -951,21 +951,21 @@ namespace Terraria
 					position = digTunnel(position.X, position.Y, xDir, yDir, genRand.Next(6, 20), genRand.Next(4, 9), false);
 					// After each segment the heading shifts by up to ±2 per axis, then is clamped
 					// to ±1.5.
-					xDir += (float)genRand.Next(-20, 21) * 0.1f;
-					yDir += (float)genRand.Next(-20, 21) * 0.1f;
-					if ((double)xDir < -1.5)
+					xDir += genRand.Next(-20, 21) * 0.1f;
+					yDir += genRand.Next(-20, 21) * 0.1f;
+					if (xDir < -1.5)
 					{
 						xDir = -1.5f;
 					}
-					if ((double)xDir > 1.5)
+					if (xDir > 1.5)
 					{
 						xDir = 1.5f;
 					}
-					if ((double)yDir < -1.5)
+					if (yDir < -1.5)
 					{
 						yDir = -1.5f;
 					}
-					if ((double)yDir > 1.5)
+					if (yDir > 1.5)
 					{
 						yDir = 1.5f;
 					}
@@ -1000,21 +1000,21 @@ namespace Terraria
 				for (int j = 0; j < segments; j++)
 				{
 					position = digTunnel(position.X, position.Y, xDir, yDir, genRand.Next(5, 15), genRand.Next(2, 6), true);
-					xDir += (float)genRand.Next(-20, 21) * 0.1f;
-					yDir += (float)genRand.Next(-20, 21) * 0.1f;
-					if ((double)xDir < -1.5)
+					xDir += genRand.Next(-20, 21) * 0.1f;
+					yDir += genRand.Next(-20, 21) * 0.1f;
+					if (xDir < -1.5)
 					{
 						xDir = -1.5f;
 					}
-					if ((double)xDir > 1.5)
+					if (xDir > 1.5)
 					{
 						xDir = 1.5f;
 					}
-					if ((double)yDir < -1.5)
+					if (yDir < -1.5)
 					{
 						yDir = -1.5f;
 					}
-					if ((double)yDir > 1.5)
+					if (yDir > 1.5)
 					{
 						yDir = 1.5f;
 					}
@@ -1037,17 +1037,17 @@ namespace Terraria
 				int steps = Steps;
 				float size = Size;
 				// The start is kept size+1 tiles inside the world so the first diamond fits.
-				x = MathHelper.Clamp(x, size + 1f, (float)Main.maxTilesX - size - 1f);
-				y = MathHelper.Clamp(y, size + 1f, (float)Main.maxTilesY - size - 1f);
+				x = MathHelper.Clamp(x, size + 1f, Main.maxTilesX - size - 1f);
+				y = MathHelper.Clamp(y, size + 1f, Main.maxTilesY - size - 1f);
 				for (int i = 0; i < steps; i++)
 				{
-					for (int j = (int)(x - size); (float)j <= x + size; j++)
+					for (int j = (int)(x - size); j <= x + size; j++)
 					{
-						for (int k = (int)(y - size); (float)k <= y + size; k++)
+						for (int k = (int)(y - size); k <= y + size; k++)
 						{
 							// The diamond test allows ±5% noise on the radius per tile; bounds are
 							// checked because the walk can later leave the clamped area.
-							if ((double)(Math.Abs((float)j - x) + Math.Abs((float)k - y)) < (double)size * (1.0 + (double)genRand.Next(-10, 11) * 0.005) && j >= 0 && j < Main.maxTilesX && k >= 0 && k < Main.maxTilesY)
+							if (Math.Abs(j - x) + Math.Abs(k - y) < size * (1.0 + genRand.Next(-10, 11) * 0.005) && j >= 0 && j < Main.maxTilesX && k >= 0 && k < Main.maxTilesY)
 							{
 								Main.tile[j, k].active(active: false);
 								if (Wet)
@@ -1059,17 +1059,17 @@ namespace Terraria
 					}
 					// The radius wanders by up to ±1.5 per step, held between 60% and 200% of
 					// Size.
-					size += (float)genRand.Next(-50, 51) * 0.03f;
-					if ((double)size < (double)Size * 0.6)
+					size += genRand.Next(-50, 51) * 0.03f;
+					if (size < Size * 0.6)
 					{
-						size = (float)Size * 0.6f;
+						size = Size * 0.6f;
 					}
-					if (size > (float)(Size * 2))
+					if (size > Size * 2)
 					{
-						size = (float)Size * 2f;
+						size = Size * 2f;
 					}
-					xDrift += (float)genRand.Next(-20, 21) * 0.01f;
-					yDrift += (float)genRand.Next(-20, 21) * 0.01f;
+					xDrift += genRand.Next(-20, 21) * 0.01f;
+					yDrift += genRand.Next(-20, 21) * 0.01f;
 					if (xDrift < -1f)
 					{
 						xDrift = -1f;
@@ -1128,9 +1128,9 @@ namespace Terraria
 			}
 			// The probe only sets the height; the house itself is centred back on i.
 			position.X = i;
-			int left = (int)(position.X - (float)halfWidth - 1f);
-			int right = (int)(position.X + (float)halfWidth + 1f);
-			int top = (int)(position.Y - (float)height - 1f);
+			int left = (int)(position.X - halfWidth - 1f);
+			int right = (int)(position.X + halfWidth + 1f);
+			int top = (int)(position.Y - height - 1f);
 			int bottom = (int)(position.Y + 2f);
 			if (left < 0)
 			{
@@ -1166,9 +1166,9 @@ namespace Terraria
 					Main.tile[l, m].slope(0);
 				}
 			}
-			left = (int)(position.X - (float)halfWidth);
-			right = (int)(position.X + (float)halfWidth);
-			top = (int)(position.Y - (float)height);
+			left = (int)(position.X - halfWidth);
+			right = (int)(position.X + halfWidth);
+			top = (int)(position.Y - height);
 			bottom = (int)(position.Y + 1f);
 			if (left < 0)
 			{
