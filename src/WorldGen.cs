@@ -939,11 +939,11 @@ namespace Terraria
 				float yDir = 1f - xDir;
 				if (genRand.Next(2) == 0)
 				{
-					xDir = 0f - xDir;
+					xDir = -xDir;
 				}
 				if (genRand.Next(2) == 0)
 				{
-					yDir = 0f - yDir;
+					yDir = -yDir;
 				}
 				Vector2 position = new Vector2(X, Y);
 				for (int i = 0; i < segments; i++)
@@ -973,11 +973,11 @@ namespace Terraria
 					float branchYDir = 1f - branchXDir;
 					if (genRand.Next(2) == 0)
 					{
-						branchXDir = 0f - branchXDir;
+						branchXDir = -branchXDir;
 					}
 					if (genRand.Next(2) == 0)
 					{
-						branchYDir = 0f - branchYDir;
+						branchYDir = -branchYDir;
 					}
 					Vector2 branchEnd = digTunnel(position.X, position.Y, branchXDir, branchYDir, genRand.Next(30, 50), genRand.Next(3, 6), false);
 					TileRunner((int)branchEnd.X, (int)branchEnd.Y, genRand.Next(10, 20), genRand.Next(5, 10), -1, false, 0f, 0f, false, true);
@@ -990,11 +990,11 @@ namespace Terraria
 				float yDir = 1f - xDir;
 				if (genRand.Next(2) == 0)
 				{
-					xDir = 0f - xDir;
+					xDir = -xDir;
 				}
 				if (genRand.Next(2) == 0)
 				{
-					yDir = 0f - yDir;
+					yDir = -yDir;
 				}
 				Vector2 position = new Vector2(X, Y);
 				for (int j = 0; j < segments; j++)
