@@ -997,7 +997,7 @@ namespace Terraria
 					yDir = -yDir;
 				}
 				Vector2 position = new Vector2(X, Y);
-				for (int j = 0; j < segments; j++)
+				for (int i = 0; i < segments; i++)
 				{
 					position = digTunnel(position.X, position.Y, xDir, yDir, genRand.Next(5, 15), genRand.Next(2, 6), true);
 					xDir += genRand.Next(-20, 21) * 0.1f;
@@ -1148,22 +1148,22 @@ namespace Terraria
 			{
 				bottom = Main.maxTilesY;
 			}
-			for (int l = left; l <= right; l++)
+			for (int x = left; x <= right; x++)
 			{
-				for (int m = top - 1; m < bottom + 1; m++)
+				for (int y = top - 1; y < bottom + 1; y++)
 				{
 					// The top corners of the outer shell are skipped, leaving a rounded roof
 					// outline.
-					if (m == top - 1 && (l == left || l == right))
+					if (y == top - 1 && (x == left || x == right))
 					{
 						continue;
 					}
-					Main.tile[l, m].active(active: true);
-					Main.tile[l, m].liquid = 0;
-					Main.tile[l, m].type = tileType;
-					Main.tile[l, m].wall = 0;
-					Main.tile[l, m].halfBrick(halfBrick: false);
-					Main.tile[l, m].slope(0);
+					Main.tile[x, y].active(active: true);
+					Main.tile[x, y].liquid = 0;
+					Main.tile[x, y].type = tileType;
+					Main.tile[x, y].wall = 0;
+					Main.tile[x, y].halfBrick(halfBrick: false);
+					Main.tile[x, y].slope(0);
 				}
 			}
 			left = (int)(position.X - halfWidth);
@@ -1186,16 +1186,16 @@ namespace Terraria
 			{
 				bottom = Main.maxTilesY;
 			}
-			for (int n = left; n <= right; n++)
+			for (int x = left; x <= right; x++)
 			{
-				for (int o = top; o < bottom; o++)
+				for (int y = top; y < bottom; y++)
 				{
 					// Only cells with no wall yet are hollowed, so the interior is cut from the
 					// shell just laid, whose walls were all cleared to 0.
-					if ((o != top || (n != left && n != right)) && Main.tile[n, o].wall == 0)
+					if ((y != top || (x != left && x != right)) && Main.tile[x, y].wall == 0)
 					{
-						Main.tile[n, o].active(active: false);
-						Main.tile[n, o].wall = wallType;
+						Main.tile[x, y].active(active: false);
+						Main.tile[x, y].wall = wallType;
 					}
 				}
 			}
@@ -1203,24 +1203,24 @@ namespace Terraria
 			// columns three tiles high are cleared so the door has room to be placed.
 			int doorX = i + (halfWidth + 1) * direction;
 			int floorY = (int)position.Y;
-			for (int p = doorX - 2; p <= doorX + 2; p++)
+			for (int x = doorX - 2; x <= doorX + 2; x++)
 			{
-				Main.tile[p, floorY].active(active: false);
-				Main.tile[p, floorY - 1].active(active: false);
-				Main.tile[p, floorY - 2].active(active: false);
+				Main.tile[x, floorY].active(active: false);
+				Main.tile[x, floorY - 1].active(active: false);
+				Main.tile[x, floorY - 2].active(active: false);
 			}
 			PlaceTile(doorX, floorY, 10, true, false, -1, 9);
 			// The column one step beyond the far outer wall is filled solid from roof to below the
 			// floor, thickening the side opposite the door.
 			int sideX = i + (halfWidth + 1) * -direction - direction;
-			for (int q = top; q <= bottom + 1; q++)
+			for (int y = top; y <= bottom + 1; y++)
 			{
-				Main.tile[sideX, q].active(active: true);
-				Main.tile[sideX, q].liquid = 0;
-				Main.tile[sideX, q].type = tileType;
-				Main.tile[sideX, q].wall = 0;
-				Main.tile[sideX, q].halfBrick(halfBrick: false);
-				Main.tile[sideX, q].slope(0);
+				Main.tile[sideX, y].active(active: true);
+				Main.tile[sideX, y].liquid = 0;
+				Main.tile[sideX, y].type = tileType;
+				Main.tile[sideX, y].wall = 0;
+				Main.tile[sideX, y].halfBrick(halfBrick: false);
+				Main.tile[sideX, y].slope(0);
 			}
 			int chestItem = 0;
 			// houseCount 0, 1 and 2 give items 159, 65 and 158 in turn; from the fourth house on
@@ -1257,18 +1257,18 @@ namespace Terraria
 			// top and bottom here are the interior bounds, so the windows sit about halfway up the
 			// inner wall; each window is three rows tall.
 			int windowY = (top + bottom) / 2 - 1;
-			for (int r = windowLeft - windowHalfWidth; r <= windowLeft + windowHalfWidth; r++)
+			for (int x = windowLeft - windowHalfWidth; x <= windowLeft + windowHalfWidth; x++)
 			{
-				for (int s = windowY - 1; s <= windowY + 1; s++)
+				for (int y = windowY - 1; y <= windowY + 1; y++)
 				{
-					Main.tile[r, s].wall = 21;
+					Main.tile[x, y].wall = 21;
 				}
 			}
-			for (int t = windowRight - windowHalfWidth; t <= windowRight + windowHalfWidth; t++)
+			for (int x = windowRight - windowHalfWidth; x <= windowRight + windowHalfWidth; x++)
 			{
-				for (int u = windowY - 1; u <= windowY + 1; u++)
+				for (int y = windowY - 1; y <= windowY + 1; y++)
 				{
-					Main.tile[t, u].wall = 21;
+					Main.tile[x, y].wall = 21;
 				}
 			}
 			// The table goes on the side away from the door, half a house width from the centre.
