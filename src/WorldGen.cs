@@ -1034,12 +1034,11 @@ namespace Terraria
 			{
 				float xDrift = 0f;
 				float yDrift = 0f;
-				int steps = Steps;
 				float size = Size;
 				// The start is kept size+1 tiles inside the world so the first diamond fits.
 				x = MathHelper.Clamp(x, size + 1f, Main.maxTilesX - size - 1f);
 				y = MathHelper.Clamp(y, size + 1f, Main.maxTilesY - size - 1f);
-				for (int i = 0; i < steps; i++)
+				for (int i = 0; i < Steps; i++)
 				{
 					for (int j = (int)(x - size); j <= x + size; j++)
 					{
